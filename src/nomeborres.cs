@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class nomeborres : MonoBehaviour
+{
+    public void Start()
+    {
+    }
+
+    /// <summary>
+    /// Keeps this object alive across scene loads.
+    /// </summary>
+    public void Awake()
+    {
+        DontDestroyOnLoad(this.transform.gameObject as UnityEngine.Object);
+    }
+}
