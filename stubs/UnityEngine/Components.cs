@@ -32,7 +32,7 @@ namespace UnityEngine
         public Collision(Transform other) { transform = other; }
     }
 
-    /// <summary>A fixed top-down view around the camera, world -z pointing up the screen.</summary>
+    /// <summary>A fixed top-down view around the camera, world -z pointing up the screen and so -x to its right.</summary>
     public class Camera : Behaviour
     {
         public float pixelsPerUnit = 10;
@@ -40,7 +40,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 point)
         {
             var offset = point - transform.position;
-            return new Vector3(Screen.width / 2f + offset.x * pixelsPerUnit, Screen.height / 2f - offset.z * pixelsPerUnit, offset.y);
+            return new Vector3(Screen.width / 2f - offset.x * pixelsPerUnit, Screen.height / 2f - offset.z * pixelsPerUnit, offset.y);
         }
     }
 
