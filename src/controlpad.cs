@@ -99,8 +99,8 @@ public class controlpad : MonoBehaviour
             this.barraver.localEulerAngles = new Vector3((this.angulover * 2), 0, 0);
             this.barrahor.localEulerAngles = new Vector3(0, 0, (this.angulohor * 2));
             this.roca.AddForce(new Vector3((this.angulohor * -5), 0, 0));
-            // calibrado.z is subtracted a second time here, after angulover already took it off.
-            this.roca.AddForce(new Vector3(0, 0, ((this.angulover - this.calibrado.z) * 5)));
+            // angulover already has calibrado.z taken off, so the tilt at load time pushes nothing.
+            this.roca.AddForce(new Vector3(0, 0, (this.angulover * 5)));
         }
         else
         {

@@ -17,9 +17,9 @@ public class esq_molino : MonoBehaviour
 
     public void OnTriggerStay(Collider other)
     {
-        // Only names starting with a capital "I" spin the destination. Case matters here, unlike
-        // the lowercase "i" check in atropello.
-        if ((other.transform.name.Substring(0, 1) != "I"))
+        // Only names starting with "i", such as the runner indiana3, spin the destination, as in
+        // atropello.
+        if ((other.transform.name.Substring(0, 1) != "i"))
         {
             return;
         }
