@@ -259,6 +259,10 @@ public virtual void  OnGUI() {
 				}
 			
 			GUI.EndGroup();
+			if (GUI.Button(new Rect(Screen.width-modulo*4, Screen.height-modulo, modulo*4, modulo), "Enviar",estilo)) {
+				pulsar();
+				StartCoroutine("enviarecords");
+			}
 			if (GUI.Button(new Rect(0, Screen.height-modulo, modulo*4, modulo), "Volver",estilo)) {
 				pulsar();
 				estado="miarea";
@@ -692,6 +696,15 @@ public virtual void  OnGUI() {
 						msjrecords="Tus mejores tiempos";
 						estado="records";
 				}
+				if (GUI.Button(new Rect(Screen.width/2-modulo*4, (modulov*3)+modulo, modulo*4, modulo), "Login",estilo)) {
+					pulsar();
+						estado="login";
+				}
+				if (GUI.Button(new Rect(Screen.width/2, (modulov*3)+modulo, modulo*4, modulo), "Ranking",estilo)) {
+					pulsar();
+						StartCoroutine("PingMe");
+						estado="ranking";
+				}
 					if (GUI.Button(new Rect(Screen.width-modulo*4, Screen.height-modulo, modulo*4, modulo), "borrar estado",estilo)) {
 					pulsar();
 						estado="borrardatos";
@@ -1066,6 +1079,7 @@ public virtual void  OnGUI() {
 	 public  IEnumerator PingMe()
     {
         bool a=true;
+        startTim=Time.time;
         Ping iPing = new Ping("203.0.113.10");
         while (!iPing.isDone)
         {
