@@ -169,9 +169,9 @@ public class interfazrankin : MonoBehaviour
 		Screen.sleepTimeout = -1;
 		DontDestroyOnLoad(transform.gameObject);
 		estado = "inicio";
-		pause = -1;
-		sonido = 1;
-		sonidoef = 1;
+		interfaz.pause = -1;
+		interfaz.sonido = 1;
+		interfaz.sonidoef = 1;
 		maxnivel = PlayerPrefs.GetInt("maxnivel");
 		Time.timeScale = velocidad;
 		niveltemp = 101;
@@ -274,7 +274,7 @@ public class interfazrankin : MonoBehaviour
 					temp = 1;
 				}
 			}
-			else if (sacacarta > 0 && cartaganada[sacacarta - 1] == 0)
+			else if (interfaz.sacacarta > 0 && cartaganada[interfaz.sacacarta - 1] == 0)
 			{
 				temp = 1;
 				GUI.depth = 0;
@@ -284,8 +284,8 @@ public class interfazrankin : MonoBehaviour
 				{
 					temp = 1;
 					Time.timeScale = velocidad;
-					numcarta = sacacarta;
-					sacacarta = 0;
+					numcarta = interfaz.sacacarta;
+					interfaz.sacacarta = 0;
 				}
 			}
 			else
@@ -293,7 +293,7 @@ public class interfazrankin : MonoBehaviour
 				Time.timeScale = velocidad;
 				if (GUI.Button(new Rect(Screen.width - modulo, Screen.height - modulo, modulo, modulo), pausetex, estilo))
 				{
-					pause *= -1;
+					interfaz.pause *= -1;
 					temp = 1;
 				}
 			}
@@ -302,7 +302,7 @@ public class interfazrankin : MonoBehaviour
 			tiempototaltxt = tiempototal.ToString();
 			// While paused, time is held at 0 and the camera pitch follows the slider, from 45 at
 			// the top to 1 at the bottom.
-			if (!(pause <= 0))
+			if (!(interfaz.pause <= 0))
 			{
 				// The loaded stage hangs under an object named "padre", so destroying it unloads
 				// the stage.
@@ -310,13 +310,13 @@ public class interfazrankin : MonoBehaviour
 				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				{
 					Time.timeScale = velocidad;
-					pause = -1;
+					interfaz.pause = -1;
 					niveltemp = 101;
-					interfaz.estado = "elegirfase";
+					estado = "elegirfase";
 					camarainterf.gameObject.active = true;
 					fondomenu.gameObject.active = true;
 					Destroy(fasecargada);
-					if (sonido < 1)
+					if (interfaz.sonido < 1)
 						audio.Pause();
 					else
 						audio.Play();
@@ -324,8 +324,8 @@ public class interfazrankin : MonoBehaviour
 				Time.timeScale = (float)0;
 				pausetex = pauseplay;
 				origencamara = GameObject.Find("origencamara");
-				angcamara = GUI.VerticalSlider(new Rect((float)(Screen.width - 50), (float)(Screen.height / 2 - 100), (float)50, (float)200), angcamara, (float)45, 1f, "verticalslider", "verticalsliderthumb");
-				float angulo = 0 + angcamara;
+				interfaz.angcamara = GUI.VerticalSlider(new Rect((float)(Screen.width - 50), (float)(Screen.height / 2 - 100), (float)50, (float)200), interfaz.angcamara, (float)45, 1f, "verticalslider", "verticalsliderthumb");
+				float angulo = 0 + interfaz.angcamara;
 				Vector3 localEulerAngles = origencamara.transform.localEulerAngles;
 				localEulerAngles.x = angulo;
 				origencamara.transform.localEulerAngles = localEulerAngles;
@@ -335,7 +335,7 @@ public class interfazrankin : MonoBehaviour
 				pausetex = pausepause;
 				// Resumes only after any intro or card offer is dismissed, so those screens are
 				// not overridden.
-				if (temp == 1 && sacacarta == 0)
+				if (temp == 1 && interfaz.sacacarta == 0)
 					Time.timeScale = velocidad;
 			}
 			// After the end, 0.5 s of game time passes before freezing, so the final hit stays
@@ -349,9 +349,9 @@ public class interfazrankin : MonoBehaviour
 				fasecargada = GameObject.Find("padre");
 				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				{
-					pause = -1;
+					interfaz.pause = -1;
 					niveltemp = 101;
-					interfaz.estado = "elegirfase";
+					estado = "elegirfase";
 					camarainterf.gameObject.active = true;
 					fondomenu.gameObject.active = true;
 					cartasacada = 0;
@@ -395,9 +395,9 @@ public class interfazrankin : MonoBehaviour
 						PlayerPrefs.SetInt("carta2", (int)cartaganada[2]);
 						PlayerPrefs.SetInt("carta3", (int)cartaganada[3]);
 					}
-					// The "siguiente" button appears for stages below 18, so niveltemp can reach
-					// at most 18, the last slot of misrecords.
-					if (niveltemp < 18)
+					// The "siguiente" button appears for stages below 17; after stage 17, the last,
+					// the final message and "ver estela" show instead.
+					if (niveltemp < 17)
 					{
 						if (GUI.Button(new Rect(Screen.width - modulo * 5, (float)0, modulo * 4, modulo), "siguiente", estilo))
 						{
@@ -417,9 +417,9 @@ public class interfazrankin : MonoBehaviour
 						GUI.Box(new Rect(modulo * 2, modulov * 2, modulo * 8, modulo * 5), "Por fin has aplastado al ladrón definitivamente, como prometia la profecia de Kahn-Sino, escrita en piedra en la estela de Mah-Txaka que puedes ver a partir de ahora en tu album", estilotexto_encaja);
 						if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 7, modulo * 4, modulo), "ver estela", estilo))
 						{
-							pause = -1;
+							interfaz.pause = -1;
 							niveltemp = 101;
-							interfaz.estado = "estela";
+							estado = "estela";
 							camarainterf.gameObject.active = true;
 							fondomenu.gameObject.active = true;
 							cartasacada = 0;
@@ -438,7 +438,7 @@ public class interfazrankin : MonoBehaviour
 			GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)(Screen.width / 3)), rotulo);
 			if (estado == "inicio")
 			{
-				if (sonido > 1)
+				if (interfaz.sonido > 1)
 					audio.Play();
 				// Turns the cylinder back toward 0 degrees at 30 degrees a second before the menu
 				// buttons are shown; the buttons appear once the angle is 1 degree or less.
@@ -496,8 +496,8 @@ public class interfazrankin : MonoBehaviour
 			{
 				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 2, modulo * 6, modulo), textsound, estilo))
 				{
-					sonido *= -1;
-					if (sonido < 1)
+					interfaz.sonido *= -1;
+					if (interfaz.sonido < 1)
 					{
 						textsound = "Musica: Desactivada";
 						audio.Pause();
@@ -510,16 +510,16 @@ public class interfazrankin : MonoBehaviour
 				}
 				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 3.2f, modulo * 6, modulo), config, estilo))
 				{
-					control *= -1;
-					if (!(control <= 0))
+					interfaz.control *= -1;
+					if (!(interfaz.control <= 0))
 						config = "Control: Táctil";
 					else
 						config = "Control: Movimiento";
 				}
 				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 4.4f, modulo * 6, modulo), textsoundef, estilo))
 				{
-					sonidoef *= -1;
-					if (sonidoef < 1)
+					interfaz.sonidoef *= -1;
+					if (interfaz.sonidoef < 1)
 						textsoundef = "Sonido: Desactivado";
 					else
 						textsoundef = "Sonido: Activado";
@@ -594,8 +594,8 @@ public class interfazrankin : MonoBehaviour
 			if (estado == "album")
 			{
 				GUI.Label(new Rect(modulo * 3, modulov * 2.5f, modulo * 8, modulov * 2), "Pulsa sobre las cartas que hayas ganado para ver su ficha", estilotexto);
-				// The stele can be opened from the album only when maxnivel is exactly 9.
-				if (maxnivel == 9 && GUI.Button(new Rect(Screen.width - modulo * 4, Screen.height - modulo, modulo * 4, modulo), "Ver estela", estilo))
+				// The stele can be opened from the album once maxnivel reaches 9.
+				if (maxnivel >= 9 && GUI.Button(new Rect(Screen.width - modulo * 4, Screen.height - modulo, modulo * 4, modulo), "Ver estela", estilo))
 				{
 					estelaindice = 0;
 					estado = "estela";
@@ -661,7 +661,7 @@ public class interfazrankin : MonoBehaviour
 				{
 					GUI.Label(new Rect(modulo * 3, modulov * 2.5f, modulo * 9, modulov * 2), textofase[flecha.indice], estilotexto);
 					if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
-						interfaz.estado = "inicio";
+						estado = "inicio";
 					// Forward stepping is allowed only up to the furthest stage unlocked, and
 					// never past 18.
 					if (!(flecha.indice >= maxnivel))
@@ -684,8 +684,8 @@ public class interfazrankin : MonoBehaviour
 					{
 						temp = 0;
 						niveltemp = flecha.indice;
-						interfaz.estado = "juego";
-						tiempo = Time.time;
+						estado = "juego";
+						interfaz.tiempo = Time.time;
 						Application.LoadLevelAdditive(fasestemp[niveltemp]);
 					}
 					// The extra stage, index 10, opens when all four cards are owned (the four
@@ -696,8 +696,8 @@ public class interfazrankin : MonoBehaviour
 						{
 							temp = 0;
 							niveltemp = 10;
-							interfaz.estado = "juego";
-							tiempo = Time.time;
+							estado = "juego";
+							interfaz.tiempo = Time.time;
 							Application.LoadLevelAdditive(fasestemp[10]);
 						}
 					}
@@ -774,14 +774,15 @@ public class interfazrankin : MonoBehaviour
 
 	/// <summary>
 	/// Takes the elapsed time once, on the first call, because tiempototal is 0 then. The new time
-	/// always replaces the stored one, even a better one. The furthest stage advances only when the
-	/// unlocked frontier is beaten, and is capped at 18.
+	/// replaces the stored one when it is better or none is stored. The furthest stage advances only
+	/// when the unlocked frontier is beaten, and is capped at 18.
 	/// </summary>
 	public virtual void ganar()
 	{
 		if (tiempototal == 0)
-			tiempototal = Time.time - tiempo;
-		misrecords[niveltemp] = tiempototal;
+			tiempototal = Time.time - interfaz.tiempo;
+		if (tiempototal < misrecords[niveltemp] || misrecords[niveltemp] == 0)
+			misrecords[niveltemp] = tiempototal;
 		print(tiempototal);
 		if (maxnivel == niveltemp)
 		{
