@@ -118,4 +118,30 @@ public class MenuTests
         Assert.NotNull(Game.Find("padre"));
         Assert.Equal(1, Game.Find("interfaz").GetComponent<interfaz>().niveltemp);
     }
+
+    [Fact]
+    public void AllFourCardsOpenTheExtraStageAfterItsStory()
+    {
+        var game = new Game("interfaz", "carta0=1", "carta1=1", "carta2=1", "carta3=1");
+        game.Do("wait 6", "Jugar", "wait 6", "Jugar extra", "wait 1");
+        Assert.True(game.Shows("Box: 'Cuidate de la ira de Mah-Trakka"));
+        Assert.Equal(0, Time.timeScale);
+        game.Do("Siguiente", "wait 0.5");
+        Assert.Equal(17, Game.Find("interfaz").GetComponent<interfaz>().niveltemp);
+        Assert.True(game.Shows("Button: pausepause"));
+        Assert.Equal(1.4f, Time.timeScale);
+    }
+
+    [Fact]
+    public void SalirSavesShowsTheCreditsAndQuits()
+    {
+        var game = new Game();
+        game.Do("wait 6", "Jugar", "wait 6", "Volver", "wait 1");
+        Assert.False(game.Shows("Button: Salir"));
+        game.Do("wait 5", "Salir");
+        Assert.Equal("0", PlayerPrefs.GetString("tiempo18"));
+        Assert.True(game.Shows("Texture: creditos"));
+        game.Do("Salir de verdad");
+        Assert.True(Engine.quitted);
+    }
 }

@@ -51,6 +51,7 @@ public class PlayTests
         var game = new Game();
         game.Play(0);
         game.Do("pausepause");
+        Assert.Equal(0, Runner.audio.volume);
         var before = Runner.transform.position;
         game.Do("wait 1", "slide 30");
         Assert.Equal(before, Runner.transform.position);
@@ -61,6 +62,20 @@ public class PlayTests
         Assert.Null(Game.Find("padre"));
         Assert.Equal("elegirfase", interfaz.estado);
         Assert.True(Game.Find("fondomenu").active);
+    }
+
+    [Fact]
+    public void AfterStage16TheFinalMessageLeadsToTheStele()
+    {
+        var game = new Game("interfaz", "maxnivel=16");
+        game.Play(16);
+        game.Do("tilt 0 0.4");
+        Assert.True(game.Until(() => game.Shows("Box: Por fin has aplastado al ladrón"), 20));
+        Assert.DoesNotContain("Button: siguiente", GUI.screen);
+        game.Do("ver estela");
+        Assert.Equal("estela", interfaz.estado);
+        Assert.Null(Game.Find("padre"));
+        Assert.Equal(17, interfaz.maxnivel);
     }
 
     [Fact]
@@ -101,6 +116,7 @@ public class PlayTests
         game.Play(0);
         game.Do("tilt 0 0.4", "touch 400 240", "touch 400 300", "wait 1");
         Assert.True(Boulder.position.z < -2);
+        Assert.Equal(350, Game.Find("barraver").transform.localEulerAngles.x, 3);
         Assert.Equal(0, Boulder.position.x, 3);
         game.Do("release", "touch 300 240", "touch 360 240", "wait 1");
         Assert.True(Boulder.position.x < -2);

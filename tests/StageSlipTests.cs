@@ -15,6 +15,7 @@ public class StageSlipTests
         Assert.Equal(0, blades.localEulerAngles.y);
         game.Do("wait 0.1");
         Assert.True(blades.localEulerAngles.y > 0);
+        Assert.Equal(4, runner.GetComponent<Desplazar>().moveSpeed);
     }
 
     [Fact]
