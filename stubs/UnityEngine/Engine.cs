@@ -30,16 +30,14 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>(), doomed = new List<GameObject>();
         internal static List<string> additive = new List<string>();
         internal static int level = -1;
-        internal static bool quit;
+        /// <summary>True once the game called Application.Quit.</summary>
+        public static bool quitted;
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static List<MonoBehaviour> waking;
         static double fixedTime;
         static int frame;
-
-        /// <summary>True once the game called Application.Quit.</summary>
-        public static bool quitted { get { return quit; } }
 
         /// <summary>Scenes are numbered in the order they are added, for Application.LoadLevel.</summary>
         public static void AddScene(string name, Action build) { scenes.Add((name, build)); }
@@ -56,11 +54,12 @@ namespace UnityEngine
             coroutines.Clear();
             contacts.Clear();
             level = -1;
-            quit = false;
+            quitted = false;
             fixedTime = Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             Input.acceleration = Input.mousePosition = Vector3.zero;
             Input.SetMouseButton(false);
+            Input.EndFrame();
             GUI.screen.Clear();
             PlayerPrefs.Reload();
         }
@@ -68,7 +67,7 @@ namespace UnityEngine
         /// <summary>Runs frames of 0.02 s each for the given unscaled time.</summary>
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / FixedStep) && !quit; i++)
+            for (int i = 0; i < Math.Round(seconds / FixedStep) && !quitted; i++)
                 Frame();
         }
 

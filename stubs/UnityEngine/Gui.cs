@@ -50,7 +50,7 @@ namespace UnityEngine
         /// <summary>The next vertical slider takes this value.</summary>
         public static void Slide(float value) { slide = value; }
 
-        internal static void BeginPass() { pass = new List<string>(); color = Color.white; }
+        internal static void BeginPass() { pass = new List<string>(); }
 
         internal static void EndPass()
         {

@@ -86,7 +86,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Engine.Log("Quit");
-            Engine.quit = true;
+            Engine.quitted = true;
         }
     }
 
