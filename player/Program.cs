@@ -209,7 +209,7 @@ public static class Player
                     array.SetValue(Blank(type.GetElementType(), field.Name + i), i);
                 field.SetValue(script, array);
             }
-            else if (field.GetValue(script) == null && Blank(type, field.Name) != null)
+            else if (field.GetValue(script) == null)
                 field.SetValue(script, Blank(type, field.Name));
         }
         return script;

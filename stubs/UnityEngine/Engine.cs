@@ -35,6 +35,7 @@ namespace UnityEngine
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static List<MonoBehaviour> waking;
         static double fixedTime;
         static int frame;
@@ -168,8 +169,10 @@ namespace UnityEngine
         /// <summary>Calls the behaviour's method of that name, if it has one; an exception is logged and the frame goes on.</summary>
         internal static object Call(MonoBehaviour behaviour, string method, object argument = null)
         {
-            var info = behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument == null ? 0 : 1));
+            var key = (behaviour.GetType(), method, argument == null);
+            if (!methods.TryGetValue(key, out var info))
+                methods[key] = info = key.Item1.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument == null ? 0 : 1));
             try
             {
                 return info?.Invoke(behaviour, argument == null ? null : new[] { argument });
