@@ -52,6 +52,13 @@ public class Game
         Do("Jugar", "wait 0.5");
     }
 
+    /// <summary>Tilts forward and waits for the win message.</summary>
+    public void Crush(string tilt = "tilt 0 0.4")
+    {
+        Do(tilt);
+        Assert.True(Until(() => Shows("Lo has aplastado en"), 20));
+    }
+
     /// <summary>Frames until the condition holds, for at most the given seconds.</summary>
     public bool Until(Func<bool> condition, float seconds)
     {

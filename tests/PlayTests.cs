@@ -12,8 +12,7 @@ public class PlayTests
     {
         var game = new Game("interfaz", "tiempo0=1.5");
         game.Play(0);
-        game.Do("tilt 0 0.4");
-        Assert.True(game.Until(() => game.Shows("Lo has aplastado en"), 20));
+        game.Crush();
         Assert.Equal(2, interfaz.finpartida);
         Assert.True(Runner.indiana.animation.IsPlaying("chafarse") && Runner.vagoneta.animation.IsPlaying("VUELCAVAGO"));
         Assert.Contains("Label: Lo has aplastado en " + Mathf.Round(Menu.tiempototal * 10) / 10 + " segundos", GUI.screen);
@@ -69,8 +68,8 @@ public class PlayTests
     {
         var game = new Game("interfaz", "maxnivel=16");
         game.Play(16);
-        game.Do("tilt 0 0.4");
-        Assert.True(game.Until(() => game.Shows("Box: Por fin has aplastado al ladrón"), 20));
+        game.Crush();
+        Assert.True(game.Shows("Box: Por fin has aplastado al ladrón"));
         Assert.DoesNotContain("Button: siguiente", GUI.screen);
         game.Do("ver estela");
         Assert.Equal("estela", interfaz.estado);

@@ -5,12 +5,6 @@ public class RankinTests
 {
     static interfazrankin Menu => Game.Find("interfaz").GetComponent<interfazrankin>();
 
-    static void Crush(Game game, string tilt = "tilt 0 0.4")
-    {
-        game.Do(tilt);
-        Assert.True(game.Until(() => game.Shows("Lo has aplastado en"), 20));
-    }
-
     [Fact]
     public void JugarPlaysTheStageAndRepetirTimesTheNewRunAlone()
     {
@@ -20,11 +14,11 @@ public class RankinTests
         game.Do("pausepause");
         Assert.Equal(1, interfaz.pause);
         game.Do("pauseplay");
-        Crush(game);
+        game.Crush();
         var first = Menu.tiempototal;
         Assert.Contains("Label: Lo has aplastado en " + Mathf.Round(first * 10) / 10 + " segundos", GUI.screen);
         game.Do("repetir", "wait 2");
-        Crush(game, "tilt 0 0.8");
+        game.Crush("tilt 0 0.8");
         Assert.InRange(Menu.tiempototal, first + 2, first + 5);
         Assert.Equal(first, Menu.misrecords[0]);
         game.Do("Volver");
@@ -38,7 +32,7 @@ public class RankinTests
         game.Play(2);
         Assert.True(game.Shows("Box: Si completas este nivel antes de 30 segundos"));
         game.Do("Siguiente");
-        Crush(game);
+        game.Crush();
         game.Do("wait 0.1");
         Assert.True(game.Shows("Texture: carta0"));
         Assert.Equal(1, PlayerPrefs.GetInt("carta0"));
@@ -49,7 +43,7 @@ public class RankinTests
     {
         var game = new Game("interfazrankin", "maxnivel=17");
         game.Play(17);
-        Crush(game);
+        game.Crush();
         Assert.True(game.Shows("Box: Por fin has aplastado al ladrón"));
         Assert.DoesNotContain("Button: siguiente", GUI.screen);
         game.Do("ver estela", "wait 6");
