@@ -1007,6 +1007,7 @@ public virtual void  OnGUI() {
         }
 	
 	public virtual IEnumerator  enviarecords (){
+        jugador=PlayerPrefs.GetString("jugador");
         if(user==jugador || jugador==""){
                 
                 record=0;

@@ -62,4 +62,19 @@ public class OnlineTests
         Assert.Contains("Label: bob", GUI.screen);
         Assert.Contains("Label: 30500", GUI.screen);
     }
+
+    [Fact]
+    public void RecordsSentByOnePlayerAreRefusedToAnotherUntilErased()
+    {
+        using var server = new Server();
+        var game = new Game();
+        game.Do("wait 6", "Mi área", "Login");
+        Account(game, "ana", "clave1", "Registro");
+        game.Do("Volver", "mis records", "Enviar", "wait 0.1", "Volver", "Login", "Desconectar");
+        Account(game, "bea", "clave2", "Registro");
+        game.Do("Volver", "mis records", "Enviar", "wait 0.1");
+        Assert.True(game.Shows("Label: Las puntuaciones pertenecen a 'ana'"));
+        game.Do("Volver", "borrar estado", "Que si, borrar", "mis records", "Enviar", "wait 0.1");
+        Assert.True(game.Shows("Label: Puntuaciones enviadas"));
+    }
 }
