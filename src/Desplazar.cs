@@ -74,9 +74,11 @@ public class Desplazar : MonoBehaviour
             float num = Vector3.Distance(this.currentWaypoint.transform.position, this.transform.position);
             if (num < this.minDistance)
             {
-                // Passing the last waypoint disables this script and sets finpartida to 1.
-                Desplazar.currentIndex += 1;
-                if (Desplazar.currentIndex > (this.waypoints.Length - 1))
+                // The index steps by incwaypoints, -1 once huir turns the runner back. Passing the
+                // last waypoint, or the first one on the way back, disables this script and sets
+                // finpartida to 1.
+                Desplazar.currentIndex += this.incwaypoints;
+                if ((Desplazar.currentIndex > (this.waypoints.Length - 1)) || (Desplazar.currentIndex < 0))
                 {
                     this.enabled = false;
                     interfaz.finpartida = 1;

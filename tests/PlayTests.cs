@@ -201,10 +201,15 @@ public class PlayTests
     {
         var game = new Game();
         game.Play(0);
-        Assert.True(game.Until(() => Desplazar.currentIndex == 3, 30));
+        Game.Find("bola").rigidbody.position = new Vector3(5, 0, -20);
+        Assert.True(game.Until(() => Desplazar.currentIndex == 6, 30));
         Game.Find("bola").rigidbody.position = Game.Find("giro").transform.position;
         game.Do("wait 0.02");
-        Assert.Equal(0, Desplazar.currentIndex);
+        Assert.Equal(3, Desplazar.currentIndex);
+        Assert.True(game.Until(() => !Runner.enabled, 10));
+        Assert.Equal(1, interfaz.finpartida);
+        Assert.True(Runner.transform.position.z > -24.5f);
+        game.Do("repetir", "wait 0.1");
         Game.Find("bola").rigidbody.position = Game.Find("abismo").transform.position;
         game.Do("wait 0.1");
         Assert.Equal(1, interfaz.finpartida);
