@@ -532,6 +532,7 @@ public virtual void  OnGUI() {
 					fondomenu.gameObject.active=true;
 					cartasacada=0;
 					PlayerPrefs.SetInt("tiempojuego", (int)muestra);
+					finpartida=0;
 					Time.timeScale=velocidad;
 					Destroy(fasecargada);
 					if(sonido<1)
@@ -647,7 +648,7 @@ public virtual void  OnGUI() {
 		fondomenu.gameObject.active=true;
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.width/3), rotulo);
 		if(estado=="inicio"){
-			if (sonido>1)
+			if (sonido>0 && !audio.isPlaying)
 				audio.Play();
 			if (cilindro.transform.localEulerAngles.y>1){
 		float ang= cilindro.transform.localEulerAngles.y-Time.deltaTime*30;
@@ -902,6 +903,8 @@ public virtual void  OnGUI() {
 					pulsar();
 						temp=0;
 						niveltemp=flecha.indice;
+						tiempototal=0;
+						tiempotemp=0;
 						estado="juego";
 						tiempo=Time.time;
 						Application.LoadLevelAdditive(fasestemp[niveltemp]);
@@ -911,6 +914,8 @@ public virtual void  OnGUI() {
 					pulsar();
 						temp=0;
 						niveltemp=17;
+						tiempototal=0;
+						tiempotemp=0;
 						estado="juego";
 						tiempo=Time.time;
 						Application.LoadLevelAdditive(fasestemp[17]);

@@ -355,6 +355,7 @@ public class interfazrankin : MonoBehaviour
 					camarainterf.gameObject.active = true;
 					fondomenu.gameObject.active = true;
 					cartasacada = 0;
+					interfaz.finpartida = 0;
 					Time.timeScale = velocidad;
 					Destroy(fasecargada);
 				}
@@ -438,7 +439,7 @@ public class interfazrankin : MonoBehaviour
 			GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)(Screen.width / 3)), rotulo);
 			if (estado == "inicio")
 			{
-				if (interfaz.sonido > 1)
+				if (interfaz.sonido > 0 && !audio.isPlaying)
 					audio.Play();
 				// Turns the cylinder back toward 0 degrees at 30 degrees a second before the menu
 				// buttons are shown; the buttons appear once the angle is 1 degree or less.
@@ -684,6 +685,8 @@ public class interfazrankin : MonoBehaviour
 					{
 						temp = 0;
 						niveltemp = flecha.indice;
+						tiempototal = 0;
+						tiempotemp = 0;
 						estado = "juego";
 						interfaz.tiempo = Time.time;
 						Application.LoadLevelAdditive(fasestemp[niveltemp]);
@@ -696,6 +699,8 @@ public class interfazrankin : MonoBehaviour
 						{
 							temp = 0;
 							niveltemp = 10;
+							tiempototal = 0;
+							tiempotemp = 0;
 							estado = "juego";
 							interfaz.tiempo = Time.time;
 							Application.LoadLevelAdditive(fasestemp[10]);

@@ -16,7 +16,8 @@ public class PlayTests
         Assert.Equal(2, interfaz.finpartida);
         Assert.True(Runner.indiana.animation.IsPlaying("chafarse") && Runner.vagoneta.animation.IsPlaying("VUELCAVAGO"));
         Assert.Contains("Label: Lo has aplastado en " + Mathf.Round(Menu.tiempototal * 10) / 10 + " segundos", GUI.screen);
-        Assert.True(Menu.tiempototal > 1.5f);
+        var first = Menu.tiempototal;
+        Assert.True(first > 1.5f);
         Assert.Equal(1.5f, PlayerPrefs.GetFloat("tiempo0"));
         Assert.Equal(1, PlayerPrefs.GetInt("maxnivel"));
         Assert.Contains("PlayClipAtPoint risa", game.log.ToString());
@@ -24,6 +25,12 @@ public class PlayTests
         Assert.Equal(1, Menu.niveltemp);
         Assert.Equal(0, interfaz.finpartida);
         Assert.Single(GUI.screen, line => line == "Texture: fondopuntero");
+        game.Do("wait 2");
+        game.Crush("tilt 0 0.8");
+        game.Do("Volver", "tilt 0 0", "Jugar", "wait 0.5");
+        game.Crush();
+        Assert.InRange(Menu.tiempototal, first - 1, first + 1);
+        Assert.DoesNotContain("Exception", game.log.ToString());
     }
 
     [Fact]
@@ -75,6 +82,8 @@ public class PlayTests
         Assert.Equal("estela", interfaz.estado);
         Assert.Null(Game.Find("padre"));
         Assert.Equal(17, interfaz.maxnivel);
+        game.Do("Volver", "Volver", "Volver", "wait 0.1");
+        Assert.True(Menu.audio.isPlaying);
     }
 
     [Fact]

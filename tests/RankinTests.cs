@@ -23,6 +23,12 @@ public class RankinTests
         Assert.Equal(first, Menu.misrecords[0]);
         game.Do("Volver");
         Assert.Equal("elegirfase", interfazrankin.estado);
+        Assert.DoesNotContain("Exception", game.log.ToString());
+        game.Do("tilt 0 0", "pauseplay", "Jugar", "wait 0.5");
+        game.Crush();
+        Assert.InRange(Menu.tiempototal, first - 1, first + 1);
+        game.Do("Volver", "Volver", "wait 0.1");
+        Assert.True(Menu.audio.isPlaying);
     }
 
     [Fact]
