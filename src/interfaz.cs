@@ -26,7 +26,7 @@ public float muestra;
 public string conexion="desconectado";
 public string msjranking="Cargando...";
 public string str="";
-private string url = "http://intranet.portal.example/saladejuegoslogin.php";
+private string url = "https://intranet.portal.example/saladejuegoslogin.php";
 public float indice=0;
 public float indiceb=0;
 private string urlrecords = "http://intranet.portal.example/saladejuegos.php";
