@@ -986,6 +986,7 @@ public virtual void  OnGUI() {
                 indice= str.IndexOf("id");
                 indiceb=str.IndexOf("user");
                
+                if(indice>=0 && str.Length>=indice+9)
                 id=str.Substring((int)indice+4, 5);
        if(conexion=="conectado")
                 msjlogin="¡Ya estas conectado!";
@@ -1058,7 +1059,7 @@ public virtual void  OnGUI() {
 				
           
 			rankstr=rankhs_post.text;
-			if(rankstr!="")
+			if(rankstr.IndexOf(",")>0)
 			words=rankstr.Split(","[0]);
 			for(int n=0;n<words.Length;n++){
 			print(words[n].Length);
