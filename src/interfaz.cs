@@ -532,6 +532,7 @@ public virtual void  OnGUI() {
 					fondomenu.gameObject.active=true;
 					cartasacada=0;
 					PlayerPrefs.SetInt("tiempojuego", (int)muestra);
+					if(finpartida==2)
 					finpartida=0;
 					Time.timeScale=velocidad;
 					Destroy(fasecargada);
