@@ -19,8 +19,8 @@ public class flecha : MonoBehaviour
     public void FixedUpdate()
     {
         indicelabel = flecha.indice;
-        Vector3 vector1 = this.punto[(int)flecha.indice].transform.position - this.transform.position;
-        float num = Vector3.Distance(this.punto[(int)flecha.indice].transform.position, this.transform.position);
+        Vector3 vector1 = this.punto[flecha.indice].transform.position - this.transform.position;
+        float num = Vector3.Distance(this.punto[flecha.indice].transform.position, this.transform.position);
         // Moves three times the remaining distance per second, so the arrow slows as it gets near
         // and stops within 0.3 units.
         if ((num > 0.3f))

@@ -200,10 +200,10 @@ public class interfazrankin : MonoBehaviour
 		GUI.skin = customSkin;
 		if (estado == "salir")
 		{
-			GUI.DrawTexture(new Rect((float)0, (float)(Screen.height / 2) - modulo * 4.5f, modulo * 12, modulo * 12), creditos);
-			if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Salir de verdad", estilo))
+			GUI.DrawTexture(new Rect(0, Screen.height / 2 - modulo * 4.5f, modulo * 12, modulo * 12), creditos);
+			if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Salir de verdad", estilo))
 				Application.Quit();
-			if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+			if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				estado = "inicio";
 		}
 		// The records screen is split into three columns of six stages, 0-5, 6-11 and 12-17. Slot
@@ -230,13 +230,13 @@ public class interfazrankin : MonoBehaviour
 				GUI.Label(new Rect(modulo * 7, modulov * 1.5f + 20 * (z4 - 12), 100, 20), x3, estilotexto_mini);
 			}
 			GUI.EndGroup();
-			if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+			if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				estado = "miarea";
 		}
 		if (estado == "borrardatos")
 		{
 			GUI.Box(new Rect(modulo * 2, modulov * 2, modulo * 8, modulo * 5), "Todo tu progreso se perderá \n¿estas seguro?", estilocentrado);
-			if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Que si, borrar", estilo))
+			if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Que si, borrar", estilo))
 			{
 				// Clears only the furthest stage and the cards; the best times in PlayerPrefs are
 				// kept.
@@ -252,7 +252,7 @@ public class interfazrankin : MonoBehaviour
 				cartaganada[3] = 0;
 				estado = "miarea";
 			}
-			if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+			if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				estado = "miarea";
 		}
 		if (estado == "juego")
@@ -264,11 +264,11 @@ public class interfazrankin : MonoBehaviour
 			if (niveltemp == 14 && temp == 0)
 			{
 				GUI.depth = 0;
-				Time.timeScale = (float)0;
+				Time.timeScale = 0;
 				GUI.depth = 0;
-				Time.timeScale = (float)0;
+				Time.timeScale = 0;
 				GUI.Box(new Rect(modulo, modulov * 1, modulo * 10, modulo * 6), "'Cuidate de la ira de Mah-Trakka, pues es pesado entre los plastas y te perseguira a lo largo de los siglos y los kilometros hasta ser complacido'\n Cronicas de Pel-Mah, tomo 24, libro 63", estilotexto);
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Siguiente", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Siguiente", estilo))
 				{
 					Time.timeScale = velocidad;
 					temp = 1;
@@ -278,9 +278,9 @@ public class interfazrankin : MonoBehaviour
 			{
 				temp = 1;
 				GUI.depth = 0;
-				Time.timeScale = (float)0;
+				Time.timeScale = 0;
 				GUI.Box(new Rect(modulo * 2, modulov * 4, modulo * 8, modulo * 2), "Si completas este nivel antes de " + interfaz.segundoscarta + " segundos \nconseguiras una carta", estilocentrado);
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Siguiente", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Siguiente", estilo))
 				{
 					temp = 1;
 					Time.timeScale = velocidad;
@@ -307,7 +307,7 @@ public class interfazrankin : MonoBehaviour
 				// The loaded stage hangs under an object named "padre", so destroying it unloads
 				// the stage.
 				fasecargada = GameObject.Find("padre");
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				{
 					Time.timeScale = velocidad;
 					interfaz.pause = -1;
@@ -321,10 +321,10 @@ public class interfazrankin : MonoBehaviour
 					else
 						audio.Play();
 				}
-				Time.timeScale = (float)0;
+				Time.timeScale = 0;
 				pausetex = pauseplay;
 				origencamara = GameObject.Find("origencamara");
-				interfaz.angcamara = GUI.VerticalSlider(new Rect((float)(Screen.width - 50), (float)(Screen.height / 2 - 100), (float)50, (float)200), interfaz.angcamara, (float)45, 1f, "verticalslider", "verticalsliderthumb");
+				interfaz.angcamara = GUI.VerticalSlider(new Rect(Screen.width - 50, Screen.height / 2 - 100, 50, 200), interfaz.angcamara, 45, 1f, "verticalslider", "verticalsliderthumb");
 				float angulo = 0 + interfaz.angcamara;
 				Vector3 localEulerAngles = origencamara.transform.localEulerAngles;
 				localEulerAngles.x = angulo;
@@ -345,9 +345,9 @@ public class interfazrankin : MonoBehaviour
 				if (tiempotemp == 0)
 					tiempotemp = Time.time;
 				if (!(Time.time - tiempotemp <= 0.5f))
-					Time.timeScale = (float)0;
+					Time.timeScale = 0;
 				fasecargada = GameObject.Find("padre");
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 				{
 					interfaz.pause = -1;
 					niveltemp = 101;
@@ -361,7 +361,7 @@ public class interfazrankin : MonoBehaviour
 				}
 				// Replays the same stage additively after the old one is destroyed; the time and
 				// the end flag are reset so a new run is timed.
-				if (GUI.Button(new Rect(modulo / 2, (float)0, modulo * 4, modulo), "repetir", estilo))
+				if (GUI.Button(new Rect(modulo / 2, 0, modulo * 4, modulo), "repetir", estilo))
 				{
 					Destroy(fasecargada);
 					interfaz.finpartida = 0;
@@ -400,7 +400,7 @@ public class interfazrankin : MonoBehaviour
 					// the final message and "ver estela" show instead.
 					if (niveltemp < 17)
 					{
-						if (GUI.Button(new Rect(Screen.width - modulo * 5, (float)0, modulo * 4, modulo), "siguiente", estilo))
+						if (GUI.Button(new Rect(Screen.width - modulo * 5, 0, modulo * 4, modulo), "siguiente", estilo))
 						{
 							cartasacada = 0;
 							Time.timeScale = velocidad;
@@ -416,7 +416,7 @@ public class interfazrankin : MonoBehaviour
 					else if (niveltemp == 17)
 					{
 						GUI.Box(new Rect(modulo * 2, modulov * 2, modulo * 8, modulo * 5), "Por fin has aplastado al ladrón definitivamente, como prometia la profecia de Kahn-Sino, escrita en piedra en la estela de Mah-Txaka que puedes ver a partir de ahora en tu album", estilotexto_encaja);
-						if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 7, modulo * 4, modulo), "ver estela", estilo))
+						if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, modulov * 7, modulo * 4, modulo), "ver estela", estilo))
 						{
 							interfaz.pause = -1;
 							niveltemp = 101;
@@ -436,7 +436,7 @@ public class interfazrankin : MonoBehaviour
 		else
 		{
 			fondomenu.gameObject.active = true;
-			GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)(Screen.width / 3)), rotulo);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.width / 3), rotulo);
 			if (estado == "inicio")
 			{
 				if (interfaz.sonido > 0 && !audio.isPlaying)
@@ -452,21 +452,21 @@ public class interfazrankin : MonoBehaviour
 				}
 				else
 				{
-					if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 4, modulov * 3, modulo * 4, modulo), "ayuda", estilo))
+					if (GUI.Button(new Rect(Screen.width / 2 - modulo * 4, modulov * 3, modulo * 4, modulo), "ayuda", estilo))
 					{
 						ayudaindice = 0;
 						estado = "ayuda";
 					}
-					if (GUI.Button(new Rect((float)(Screen.width / 2), modulov * 3, modulo * 4, modulo), "Configurar", estilo))
+					if (GUI.Button(new Rect(Screen.width / 2, modulov * 3, modulo * 4, modulo), "Configurar", estilo))
 						estado = "configurar";
-					if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 4, modulov * 3 + modulo, modulo * 4, modulo), "Mi área", estilo))
+					if (GUI.Button(new Rect(Screen.width / 2 - modulo * 4, modulov * 3 + modulo, modulo * 4, modulo), "Mi área", estilo))
 						estado = "miarea";
-					if (GUI.Button(new Rect((float)(Screen.width / 2), modulov * 3 + modulo, modulo * 4, modulo), "Jugar", estilo))
+					if (GUI.Button(new Rect(Screen.width / 2, modulov * 3 + modulo, modulo * 4, modulo), "Jugar", estilo))
 					{
 						niveltemp = 101;
 						estado = "elegirfase";
 					}
-					if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Salir", estilo))
+					if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Salir", estilo))
 					{
 						// Times are written to PlayerPrefs only here and in grabardatos calls;
 						// leaving the app any other way keeps only what was saved before.
@@ -477,25 +477,25 @@ public class interfazrankin : MonoBehaviour
 			}
 			if (estado == "miarea")
 			{
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 2, modulo * 4, modulo), "álbum", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, modulov * 2, modulo * 4, modulo), "álbum", estilo))
 					estado = "album";
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 3.2f, modulo * 4, modulo), "Ranking", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, modulov * 3.2f, modulo * 4, modulo), "Ranking", estilo))
 				{
 					estado = "ranking";
 					StartCoroutine(ranking());
 				}
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 4.4f, modulo * 4, modulo), "Login", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, modulov * 4.4f, modulo * 4, modulo), "Login", estilo))
 					estado = "login";
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 5.2f, modulo * 4, modulo), "borrar estado", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, modulov * 5.2f, modulo * 4, modulo), "borrar estado", estilo))
 					estado = "borrardatos";
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, modulov * 6.4f, modulo * 4, modulo), "records", estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, modulov * 6.4f, modulo * 4, modulo), "records", estilo))
 					estado = "records";
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "inicio";
 			}
 			if (estado == "configurar")
 			{
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 2, modulo * 6, modulo), textsound, estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 3, modulov * 2, modulo * 6, modulo), textsound, estilo))
 				{
 					interfaz.sonido *= -1;
 					if (interfaz.sonido < 1)
@@ -509,7 +509,7 @@ public class interfazrankin : MonoBehaviour
 						audio.Play();
 					}
 				}
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 3.2f, modulo * 6, modulo), config, estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 3, modulov * 3.2f, modulo * 6, modulo), config, estilo))
 				{
 					interfaz.control *= -1;
 					if (!(interfaz.control <= 0))
@@ -517,7 +517,7 @@ public class interfazrankin : MonoBehaviour
 					else
 						config = "Control: Movimiento";
 				}
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 4.4f, modulo * 6, modulo), textsoundef, estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 3, modulov * 4.4f, modulo * 6, modulo), textsoundef, estilo))
 				{
 					interfaz.sonidoef *= -1;
 					if (interfaz.sonidoef < 1)
@@ -525,7 +525,7 @@ public class interfazrankin : MonoBehaviour
 					else
 						textsoundef = "Sonido: Activado";
 				}
-				if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 3, modulov * 5.6f, modulo * 6, modulo), modo, estilo))
+				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 3, modulov * 5.6f, modulo * 6, modulo), modo, estilo))
 				{
 					facil *= -1;
 					if (facil > 0)
@@ -533,7 +533,7 @@ public class interfazrankin : MonoBehaviour
 					else
 						modo = "Modo:Normal";
 				}
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "inicio";
 			}
 			if (estado == "ayuda")
@@ -544,7 +544,7 @@ public class interfazrankin : MonoBehaviour
 				// entries. The repeated check inside the button keeps the index in range.
 				if (!(ayudaindice >= 6))
 				{
-					if (GUI.Button(new Rect((float)Screen.width - modulo, (float)(Screen.height / 2), modulo, modulo), pauseplay, estilo))
+					if (GUI.Button(new Rect(Screen.width - modulo, Screen.height / 2, modulo, modulo), pauseplay, estilo))
 					{
 						if (!(ayudaindice >= 6))
 							ayudaindice += 1;
@@ -552,13 +552,13 @@ public class interfazrankin : MonoBehaviour
 				}
 				if (!(ayudaindice <= 0))
 				{
-					if (GUI.Button(new Rect((float)0, (float)(Screen.height / 2), modulo, modulo), pauseplayinv, estilo))
+					if (GUI.Button(new Rect(0, Screen.height / 2, modulo, modulo), pauseplayinv, estilo))
 					{
 						if (!(ayudaindice <= 0))
 							ayudaindice -= 1;
 					}
 				}
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "inicio";
 			}
 			if (estado == "estela")
@@ -575,7 +575,7 @@ public class interfazrankin : MonoBehaviour
 				// Stele pages are indexed 0 to 9, so panestela and textestela need 10 entries.
 				if (!(estelaindice >= 9))
 				{
-					if (GUI.Button(new Rect((float)Screen.width - modulo, (float)(Screen.height / 2), modulo, modulo), pauseplay, estilo))
+					if (GUI.Button(new Rect(Screen.width - modulo, Screen.height / 2, modulo, modulo), pauseplay, estilo))
 					{
 						if (!(estelaindice >= 9))
 							estelaindice += 1;
@@ -583,13 +583,13 @@ public class interfazrankin : MonoBehaviour
 				}
 				if (!(estelaindice <= 0))
 				{
-					if (GUI.Button(new Rect((float)0, (float)(Screen.height / 2), modulo, modulo), pauseplayinv, estilo))
+					if (GUI.Button(new Rect(0, Screen.height / 2, modulo, modulo), pauseplayinv, estilo))
 					{
 						if (!(estelaindice <= 0))
 							estelaindice -= 1;
 					}
 				}
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "album";
 			}
 			if (estado == "album")
@@ -643,7 +643,7 @@ public class interfazrankin : MonoBehaviour
 					GUI.DrawTexture(new Rect(modulo * 9, Screen.height / 2 - modulov, modulo * 2, modulo * 2), iconcarta[4]);
 				if (!(cerrarcarta <= 0))
 					muestracarta(cartatemp);
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "miarea";
 			}
 			if (estado == "elegirfase")
@@ -661,13 +661,13 @@ public class interfazrankin : MonoBehaviour
 				else
 				{
 					GUI.Label(new Rect(modulo * 3, modulov * 2.5f, modulo * 9, modulov * 2), textofase[flecha.indice], estilotexto);
-					if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+					if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 						estado = "inicio";
 					// Forward stepping is allowed only up to the furthest stage unlocked, and
 					// never past 18.
 					if (!(flecha.indice >= maxnivel))
 					{
-						if (GUI.Button(new Rect((float)Screen.width - modulo, (float)(Screen.height / 2), modulo, modulo), pauseplay, estilo))
+						if (GUI.Button(new Rect(Screen.width - modulo, Screen.height / 2, modulo, modulo), pauseplay, estilo))
 						{
 							if (flecha.indice < 18)
 								flecha.indice++;
@@ -675,13 +675,13 @@ public class interfazrankin : MonoBehaviour
 					}
 					if (!(flecha.indice <= 0))
 					{
-						if (GUI.Button(new Rect((float)0, (float)(Screen.height / 2), modulo, modulo), pauseplayinv, estilo))
+						if (GUI.Button(new Rect(0, Screen.height / 2, modulo, modulo), pauseplayinv, estilo))
 						{
 							if (flecha.indice > 0)
 								flecha.indice--;
 						}
 					}
-					if (GUI.Button(new Rect((float)Screen.width - modulo * 4, Screen.height - modulo, modulo * 4, modulo), "Jugar", estilo))
+					if (GUI.Button(new Rect(Screen.width - modulo * 4, Screen.height - modulo, modulo * 4, modulo), "Jugar", estilo))
 					{
 						temp = 0;
 						niveltemp = flecha.indice;
@@ -695,7 +695,7 @@ public class interfazrankin : MonoBehaviour
 					// flags add up to 4) or in debug mode.
 					if (facil > 0 || cartaganada[0] + cartaganada[1] + cartaganada[2] + cartaganada[3] == 4)
 					{
-						if (GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Jugar extra", estilo))
+						if (GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "Jugar extra", estilo))
 						{
 							temp = 0;
 							niveltemp = 10;
@@ -710,50 +710,50 @@ public class interfazrankin : MonoBehaviour
 			}
 			if (estado == "login")
 			{
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "miarea";
-				GUI.BeginGroup(new Rect((float)10, (float)10, (float)(Screen.width - 10), (float)(Screen.height / 4 * 3)), fondoranking);
-				GUI.Label(new Rect((float)50, (float)50, (float)100, (float)20), "User", estilotexto);
+				GUI.BeginGroup(new Rect(10, 10, Screen.width - 10, Screen.height / 4 * 3), fondoranking);
+				GUI.Label(new Rect(50, 50, 100, 20), "User", estilotexto);
 				// Both fields are limited to 25 characters. The password is shown as plain text.
-				user = GUI.TextField(new Rect((float)50, (float)80, (float)150, (float)20), user, 25);
-				GUI.Label(new Rect((float)230, (float)50, (float)100, (float)20), "pass", estilotexto);
-				pass = GUI.TextField(new Rect((float)230, (float)80, (float)100, (float)20), pass, 25);
-				if (GUI.Button(new Rect((float)340, (float)80, modulo * 4, modulo), "Login", estilo))
+				user = GUI.TextField(new Rect(50, 80, 150, 20), user, 25);
+				GUI.Label(new Rect(230, 50, 100, 20), "pass", estilotexto);
+				pass = GUI.TextField(new Rect(230, 80, 100, 20), pass, 25);
+				if (GUI.Button(new Rect(340, 80, modulo * 4, modulo), "Login", estilo))
 				{
 					registro = "0";
 					login = "1";
 					StartCoroutine(enviar());
 				}
-				GUI.Label(new Rect((float)50, (float)100, (float)100, (float)20), "email", estilotexto);
-				email = GUI.TextField(new Rect((float)50, (float)130, (float)200, (float)20), email, 25);
-				if (GUI.Button(new Rect((float)340, (float)130, modulo * 4, modulo), "Registro", estilo))
+				GUI.Label(new Rect(50, 100, 100, 20), "email", estilotexto);
+				email = GUI.TextField(new Rect(50, 130, 200, 20), email, 25);
+				if (GUI.Button(new Rect(340, 130, modulo * 4, modulo), "Registro", estilo))
 				{
 					login = "0";
 					registro = "1";
 					StartCoroutine(enviar());
 				}
-				GUI.Label(new Rect((float)50, (float)150, (float)200, (float)40), str, estilotexto);
+				GUI.Label(new Rect(50, 150, 200, 40), str, estilotexto);
 				GUI.EndGroup();
 			}
 			if (estado == "ranking")
 			{
-				GUI.BeginGroup(new Rect((float)10, (float)10, (float)450, (float)300), fondoranking);
+				GUI.BeginGroup(new Rect(10, 10, 450, 300), fondoranking);
 				// Comma-separated ranking. Even entries 0-8 and 10-18 go in columns one and three,
 				// odd entries in columns two and four, raised 20 px to line up with the rows
 				// before them.
 				if (words != null)
 				{
 					for (int z = 0; z < 10 && z < words.Length; z++, z++)
-						GUI.Label(new Rect((float)50, (float)(60f + 15f * (float)z), (float)100, (float)20), words[z], estilotexto);
+						GUI.Label(new Rect(50, 60 + 15 * z, 100, 20), words[z], estilotexto);
 					for (int z2 = 1; z2 < 10 && z2 < words.Length; z2++, z2++)
-						GUI.Label(new Rect((float)150, (float)((float)(60 + 15 * z2) - 20), (float)100, (float)20), words[z2], estilotexto);
+						GUI.Label(new Rect(150, 60 + 15 * z2 - 20, 100, 20), words[z2], estilotexto);
 					for (int i = 10; i < 20 && i < words.Length; i++, i++)
-						GUI.Label(new Rect((float)250, (float)((float)(60 + 15 * (i - 10)) + 0), (float)100, (float)20), words[i], estilotexto);
+						GUI.Label(new Rect(250, 60 + 15 * (i - 10), 100, 20), words[i], estilotexto);
 					for (int z3 = 11; z3 < 20 && z3 < words.Length; z3++, z3++)
-						GUI.Label(new Rect((float)350, (float)((float)(60 + 15 * (z3 - 10) - 20) + 0), (float)100, (float)20), words[z3], estilotexto);
+						GUI.Label(new Rect(350, 60 + 15 * (z3 - 10) - 20, 100, 20), words[z3], estilotexto);
 				}
 				GUI.EndGroup();
-				if (GUI.Button(new Rect((float)0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
+				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "miarea";
 			}
 		}
@@ -845,8 +845,8 @@ public class interfazrankin : MonoBehaviour
 	/// </summary>
 	public virtual void muestracarta(object temp)
 	{
-		GUI.DrawTexture(new Rect((float)0, modulov / 2, modulo * 12, modulo * 6), carta[RuntimeServices.UnboxInt32(temp)]);
-		if (estado != "juego" && GUI.Button(new Rect((float)(Screen.width / 2) - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "cerrar", estilo))
+		GUI.DrawTexture(new Rect(0, modulov / 2, modulo * 12, modulo * 6), carta[RuntimeServices.UnboxInt32(temp)]);
+		if (estado != "juego" && GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "cerrar", estilo))
 			cerrarcarta *= -1;
 	}
 

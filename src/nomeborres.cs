@@ -12,6 +12,6 @@ public class nomeborres : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        DontDestroyOnLoad(this.transform.gameObject as UnityEngine.Object);
+        DontDestroyOnLoad(this.transform.gameObject);
     }
 }
