@@ -302,7 +302,7 @@ public class interfazrankin : MonoBehaviour
 			tiempototaltxt = tiempototal.ToString();
 			// While paused, time is held at 0 and the camera pitch follows the slider, from 45 at
 			// the top to 1 at the bottom.
-			if (!(interfaz.pause <= 0))
+			if (interfaz.pause > 0)
 			{
 				// The loaded stage hangs under an object named "padre", so destroying it unloads
 				// the stage.
@@ -344,7 +344,7 @@ public class interfazrankin : MonoBehaviour
 			{
 				if (tiempotemp == 0)
 					tiempotemp = Time.time;
-				if (!(Time.time - tiempotemp <= 0.5f))
+				if (Time.time - tiempotemp > 0.5f)
 					Time.timeScale = 0;
 				fasecargada = GameObject.Find("padre");
 				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
@@ -387,7 +387,7 @@ public class interfazrankin : MonoBehaviour
 					// The card is won only if the time, rounded to one decimal, is strictly under
 					// segundoscarta. cartasacada then switches the message to the card picture
 					// from the next frame.
-					if (numcarta > 0 && cartaganada[numcarta - 1] == 0 && !(interfaz.segundoscarta <= Mathf.Round(tiempototal * 10f) / 10f))
+					if (numcarta > 0 && cartaganada[numcarta - 1] == 0 && interfaz.segundoscarta > Mathf.Round(tiempototal * 10f) / 10f)
 					{
 						cartaganada[numcarta - 1] = 1;
 						cartasacada = 1;
@@ -443,7 +443,7 @@ public class interfazrankin : MonoBehaviour
 					audio.Play();
 				// Turns the cylinder back toward 0 degrees at 30 degrees a second before the menu
 				// buttons are shown; the buttons appear once the angle is 1 degree or less.
-				if (!(cilindro.transform.transform.localEulerAngles.y <= 1))
+				if (cilindro.transform.transform.localEulerAngles.y > 1)
 				{
 					float giro = cilindro.transform.transform.localEulerAngles.y - Time.deltaTime * 30;
 					Vector3 localEulerAngles2 = cilindro.transform.transform.localEulerAngles;
@@ -512,7 +512,7 @@ public class interfazrankin : MonoBehaviour
 				if (GUI.Button(new Rect(Screen.width / 2 - modulo * 3, modulov * 3.2f, modulo * 6, modulo), config, estilo))
 				{
 					interfaz.control *= -1;
-					if (!(interfaz.control <= 0))
+					if (interfaz.control > 0)
 						config = "Control: Táctil";
 					else
 						config = "Control: Movimiento";
@@ -542,19 +542,19 @@ public class interfazrankin : MonoBehaviour
 				GUI.Box(new Rect(modulo * 1.3f, modulov * 4, modulo * 5, modulo * 5), textayuda[(int)ayudaindice], estilotexto_mini);
 				// Help pages are indexed 0 to 6, so panayuda and textayuda need at least 7
 				// entries. The repeated check inside the button keeps the index in range.
-				if (!(ayudaindice >= 6))
+				if (ayudaindice < 6)
 				{
 					if (GUI.Button(new Rect(Screen.width - modulo, Screen.height / 2, modulo, modulo), pauseplay, estilo))
 					{
-						if (!(ayudaindice >= 6))
+						if (ayudaindice < 6)
 							ayudaindice += 1;
 					}
 				}
-				if (!(ayudaindice <= 0))
+				if (ayudaindice > 0)
 				{
 					if (GUI.Button(new Rect(0, Screen.height / 2, modulo, modulo), pauseplayinv, estilo))
 					{
-						if (!(ayudaindice <= 0))
+						if (ayudaindice > 0)
 							ayudaindice -= 1;
 					}
 				}
@@ -563,7 +563,7 @@ public class interfazrankin : MonoBehaviour
 			}
 			if (estado == "estela")
 			{
-				if (!(cilindro.transform.transform.localEulerAngles.y <= 1))
+				if (cilindro.transform.transform.localEulerAngles.y > 1)
 				{
 					float giro2 = cilindro.transform.transform.localEulerAngles.y - Time.deltaTime * 30;
 					Vector3 localEulerAngles3 = cilindro.transform.transform.localEulerAngles;
@@ -573,19 +573,19 @@ public class interfazrankin : MonoBehaviour
 				GUI.DrawTexture(new Rect(modulo * 6, modulov * 3, modulo * 5, modulo * 5), panestela[(int)estelaindice]);
 				GUI.Box(new Rect(modulo * 1.2f, modulov * 4, modulo * 6, modulo * 5), textestela[(int)estelaindice], estilotexto_mini);
 				// Stele pages are indexed 0 to 9, so panestela and textestela need 10 entries.
-				if (!(estelaindice >= 9))
+				if (estelaindice < 9)
 				{
 					if (GUI.Button(new Rect(Screen.width - modulo, Screen.height / 2, modulo, modulo), pauseplay, estilo))
 					{
-						if (!(estelaindice >= 9))
+						if (estelaindice < 9)
 							estelaindice += 1;
 					}
 				}
-				if (!(estelaindice <= 0))
+				if (estelaindice > 0)
 				{
 					if (GUI.Button(new Rect(0, Screen.height / 2, modulo, modulo), pauseplayinv, estilo))
 					{
-						if (!(estelaindice <= 0))
+						if (estelaindice > 0)
 							estelaindice -= 1;
 					}
 				}
@@ -641,7 +641,7 @@ public class interfazrankin : MonoBehaviour
 				}
 				else
 					GUI.DrawTexture(new Rect(modulo * 9, Screen.height / 2 - modulov, modulo * 2, modulo * 2), iconcarta[4]);
-				if (!(cerrarcarta <= 0))
+				if (cerrarcarta > 0)
 					muestracarta(cartatemp);
 				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
 					estado = "miarea";
@@ -651,7 +651,7 @@ public class interfazrankin : MonoBehaviour
 				Time.timeScale = velocidad;
 				// Turns the cylinder toward 180 degrees; stage choice appears only once it gets
 				// there.
-				if (!(cilindro.transform.transform.localEulerAngles.y >= 180))
+				if (cilindro.transform.transform.localEulerAngles.y < 180)
 				{
 					float giro3 = cilindro.transform.transform.localEulerAngles.y + Time.deltaTime * 30;
 					Vector3 localEulerAngles4 = cilindro.transform.transform.localEulerAngles;
@@ -665,7 +665,7 @@ public class interfazrankin : MonoBehaviour
 						estado = "inicio";
 					// Forward stepping is allowed only up to the furthest stage unlocked, and
 					// never past 18.
-					if (!(flecha.indice >= maxnivel))
+					if (flecha.indice < maxnivel)
 					{
 						if (GUI.Button(new Rect(Screen.width - modulo, Screen.height / 2, modulo, modulo), pauseplay, estilo))
 						{
@@ -673,7 +673,7 @@ public class interfazrankin : MonoBehaviour
 								flecha.indice++;
 						}
 					}
-					if (!(flecha.indice <= 0))
+					if (flecha.indice > 0)
 					{
 						if (GUI.Button(new Rect(0, Screen.height / 2, modulo, modulo), pauseplayinv, estilo))
 						{
