@@ -443,12 +443,12 @@ public class interfazrankin : MonoBehaviour
 					audio.Play();
 				// Turns the cylinder back toward 0 degrees at 30 degrees a second before the menu
 				// buttons are shown; the buttons appear once the angle is 1 degree or less.
-				if (cilindro.transform.transform.localEulerAngles.y > 1)
+				if (cilindro.transform.localEulerAngles.y > 1)
 				{
-					float giro = cilindro.transform.transform.localEulerAngles.y - Time.deltaTime * 30;
-					Vector3 localEulerAngles2 = cilindro.transform.transform.localEulerAngles;
+					float giro = cilindro.transform.localEulerAngles.y - Time.deltaTime * 30;
+					Vector3 localEulerAngles2 = cilindro.transform.localEulerAngles;
 					localEulerAngles2.y = giro;
-					cilindro.transform.transform.localEulerAngles = localEulerAngles2;
+					cilindro.transform.localEulerAngles = localEulerAngles2;
 				}
 				else
 				{
@@ -563,12 +563,12 @@ public class interfazrankin : MonoBehaviour
 			}
 			if (estado == "estela")
 			{
-				if (cilindro.transform.transform.localEulerAngles.y > 1)
+				if (cilindro.transform.localEulerAngles.y > 1)
 				{
-					float giro2 = cilindro.transform.transform.localEulerAngles.y - Time.deltaTime * 30;
-					Vector3 localEulerAngles3 = cilindro.transform.transform.localEulerAngles;
+					float giro2 = cilindro.transform.localEulerAngles.y - Time.deltaTime * 30;
+					Vector3 localEulerAngles3 = cilindro.transform.localEulerAngles;
 					localEulerAngles3.y = giro2;
-					cilindro.transform.transform.localEulerAngles = localEulerAngles3;
+					cilindro.transform.localEulerAngles = localEulerAngles3;
 				}
 				GUI.DrawTexture(new Rect(modulo * 6, modulov * 3, modulo * 5, modulo * 5), panestela[(int)estelaindice]);
 				GUI.Box(new Rect(modulo * 1.2f, modulov * 4, modulo * 6, modulo * 5), textestela[(int)estelaindice], estilotexto_mini);
@@ -651,12 +651,12 @@ public class interfazrankin : MonoBehaviour
 				Time.timeScale = velocidad;
 				// Turns the cylinder toward 180 degrees; stage choice appears only once it gets
 				// there.
-				if (cilindro.transform.transform.localEulerAngles.y < 180)
+				if (cilindro.transform.localEulerAngles.y < 180)
 				{
-					float giro3 = cilindro.transform.transform.localEulerAngles.y + Time.deltaTime * 30;
-					Vector3 localEulerAngles4 = cilindro.transform.transform.localEulerAngles;
+					float giro3 = cilindro.transform.localEulerAngles.y + Time.deltaTime * 30;
+					Vector3 localEulerAngles4 = cilindro.transform.localEulerAngles;
 					localEulerAngles4.y = giro3;
-					cilindro.transform.transform.localEulerAngles = localEulerAngles4;
+					cilindro.transform.localEulerAngles = localEulerAngles4;
 				}
 				else
 				{
