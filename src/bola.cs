@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 [RequireComponent(typeof(AudioSource))]
 [Serializable]
 public class bola : MonoBehaviour
@@ -35,10 +34,8 @@ public class bola : MonoBehaviour
         {
             this.activaiksolo(collision.transform.name);
             arcElements = GameObject.Find("Dovela").GetComponentsInChildren(typeof(Rigidbody));
-            System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.arcElements);
-            while (enumerator.MoveNext())
+            foreach (Rigidbody rigid in (Component[])this.arcElements)
             {
-                Rigidbody rigid = (Rigidbody)enumerator.Current;
                 rigid.isKinematic = false;
             }
             GameObject.Find("Pilar2").rigidbody.isKinematic = false;
@@ -46,10 +43,8 @@ public class bola : MonoBehaviour
         if ((collision.transform.name.Substring(0, 1) == "p"))
         {
             arcElements = GameObject.Find("dovela").GetComponentsInChildren(typeof(Rigidbody));
-            System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.arcElements);
-            while (enumerator.MoveNext())
+            foreach (Rigidbody rigid in (Component[])this.arcElements)
             {
-                Rigidbody rigid = (Rigidbody)enumerator.Current;
                 rigid.isKinematic = false;
             }
             GameObject.Find("xilarx").rigidbody.isKinematic = false;

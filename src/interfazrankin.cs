@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 [RequireComponent(typeof(AudioSource))]
@@ -154,12 +153,10 @@ public class interfazrankin : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		int z = 0;
-		for (; z < 19; z++)
+		for (int z = 0; z < 19; z++)
 		{
-			string str = null;
-			str = RuntimeServices.op_Addition("tiempo", z);
-			misrecords[z] = PlayerPrefs.GetFloat(str);
+			string nombre = "tiempo" + z;
+			misrecords[z] = PlayerPrefs.GetFloat(nombre);
 		}
 		cartaganada[0] = PlayerPrefs.GetInt("carta0");
 		cartaganada[1] = PlayerPrefs.GetInt("carta1");
@@ -766,10 +763,9 @@ public class interfazrankin : MonoBehaviour
 	{
 		for (int z = 0; z < 19; z++)
 		{
-			string str = null;
-			str = RuntimeServices.op_Addition("tiempo", z);
-			PlayerPrefs.SetFloat(str, misrecords[z]);
-			print(str);
+			string nombre = "tiempo" + z;
+			PlayerPrefs.SetFloat(nombre, misrecords[z]);
+			print(nombre);
 		}
 		PlayerPrefs.SetInt("carta0", (int)cartaganada[0]);
 		PlayerPrefs.SetInt("carta1", (int)cartaganada[1]);
@@ -845,7 +841,7 @@ public class interfazrankin : MonoBehaviour
 	/// </summary>
 	public virtual void muestracarta(object temp)
 	{
-		GUI.DrawTexture(new Rect(0, modulov / 2, modulo * 12, modulo * 6), carta[RuntimeServices.UnboxInt32(temp)]);
+		GUI.DrawTexture(new Rect(0, modulov / 2, modulo * 12, modulo * 6), carta[System.Convert.ToInt32(temp)]);
 		if (estado != "juego" && GUI.Button(new Rect(Screen.width / 2 - modulo * 2, Screen.height - modulo, modulo * 4, modulo), "cerrar", estilo))
 			cerrarcarta *= -1;
 	}
