@@ -15,6 +15,6 @@ public class GIRAR : MonoBehaviour
     /// </summary>
     public void FixedUpdate()
     {
-        this.gameObject.transform.localEulerAngles = this.gameObject.transform.localEulerAngles = new Vector3(this.gameObject.transform.localEulerAngles.x, (this.gameObject.transform.localEulerAngles.y + this.inc), this.gameObject.transform.localEulerAngles.z);
+        this.gameObject.transform.localEulerAngles = new Vector3(this.gameObject.transform.localEulerAngles.x, (this.gameObject.transform.localEulerAngles.y + this.inc), this.gameObject.transform.localEulerAngles.z);
     }
 }

@@ -29,9 +29,9 @@ public class camara : MonoBehaviour
         {
             // The same pivot is copied to the slider position one axis at a time, so the camera
             // parent always sits exactly on it.
-            this.padre.transform.position = this.padre.transform.position = new Vector3(this.deslizante.transform.position.x, this.padre.transform.position.y, this.padre.transform.position.z);
-            this.padre.transform.position = this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.padre.transform.position.y, this.deslizante.transform.position.z);
-            this.padre.transform.position = this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.deslizante.transform.position.y, this.padre.transform.position.z);
+            this.padre.transform.position = new Vector3(this.deslizante.transform.position.x, this.padre.transform.position.y, this.padre.transform.position.z);
+            this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.padre.transform.position.y, this.deslizante.transform.position.z);
+            this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.deslizante.transform.position.y, this.padre.transform.position.z);
         }
     }
 
@@ -42,9 +42,9 @@ public class camara : MonoBehaviour
         this.alturabola = this.GetComponent<Camera>().WorldToScreenPoint(camara.roca.position).y;
         if ((this.activar == 1))
         {
-            this.padre.transform.position = this.padre.transform.position = new Vector3(this.deslizante.transform.position.x, this.padre.transform.position.y, this.padre.transform.position.z);
-            this.padre.transform.position = this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.padre.transform.position.y, this.deslizante.transform.position.z);
-            this.padre.transform.position = this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.deslizante.transform.position.y, this.padre.transform.position.z);
+            this.padre.transform.position = new Vector3(this.deslizante.transform.position.x, this.padre.transform.position.y, this.padre.transform.position.z);
+            this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.padre.transform.position.y, this.deslizante.transform.position.z);
+            this.padre.transform.position = new Vector3(this.padre.transform.position.x, this.deslizante.transform.position.y, this.padre.transform.position.z);
             // The boulder's screen height is kept within the middle third. Above two thirds the
             // slider z shrinks, below one third it grows. The correction is 1/17 of the overshoot
             // per step, so with a screen 900 high and the boulder at y 700 the slider moves
@@ -67,7 +67,7 @@ public class camara : MonoBehaviour
             {
                 this.zdeslizante = 0;
             }
-            this.deslizante.transform.localPosition = this.deslizante.transform.localPosition = new Vector3(this.deslizante.transform.localPosition.x, this.deslizante.transform.localPosition.y, this.zdeslizante);
+            this.deslizante.transform.localPosition = new Vector3(this.deslizante.transform.localPosition.x, this.deslizante.transform.localPosition.y, this.zdeslizante);
         }
     }
 }

@@ -49,7 +49,7 @@ public class controlpad : MonoBehaviour
         this.calibrado.z = Input.acceleration.y;
         GameObject gameObject = GameObject.Find("origencamara");
         this.angulocamara = interfaz.angcamara;
-        gameObject.transform.localEulerAngles = gameObject.transform.localEulerAngles = new Vector3((0 + this.angulocamara), gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+        gameObject.transform.localEulerAngles = new Vector3((0 + this.angulocamara), gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
         if (interfaz.sonido < 1)
         {
             this.audio.Stop();

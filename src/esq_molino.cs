@@ -23,7 +23,7 @@ public class esq_molino : MonoBehaviour
         {
             return;
         }
-        this.destino.transform.localEulerAngles = this.destino.transform.localEulerAngles = new Vector3(this.destino.transform.localEulerAngles.x, (this.destino.transform.localEulerAngles.y + this.freno), this.destino.transform.localEulerAngles.z);
+        this.destino.transform.localEulerAngles = new Vector3(this.destino.transform.localEulerAngles.x, (this.destino.transform.localEulerAngles.y + this.freno), this.destino.transform.localEulerAngles.z);
         print("acelero");
     }
 
