@@ -28,11 +28,9 @@ public class fade : MonoBehaviour
     public void OnGUI()
     {
         GUI.color = Color.black;
-        float num = Mathf.Lerp(1f, 0, (Time.time - this.start) * 1);
-        Color color1 = GUI.color;
-        Color color2 = color1 = new Color(color1.r, color1.g, color1.b, num);
-        color1 = color2;
-        GUI.color = color2;
+        float alpha = Mathf.Lerp(1f, 0, (Time.time - this.start) * 1);
+        Color color = GUI.color;
+        GUI.color = new Color(color.r, color.g, color.b, alpha);
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), this.fadeTexture);
     }
 }

@@ -26,11 +26,9 @@ public class fadein : MonoBehaviour
         // Reverse fade: the screen stays clear for the first second and reaches full black at 1
         // second, because Lerp clamps its parameter to 0..1. The overlay then holds until it is
         // destroyed.
-        float num = Mathf.Lerp(1f, 0, (1 - (Time.time - this.start) * 1));
-        Color color1 = GUI.color;
-        Color color2 = color1 = new Color(color1.r, color1.g, color1.b, num);
-        color1 = color2;
-        GUI.color = color2;
+        float alpha = Mathf.Lerp(1f, 0, (1 - (Time.time - this.start) * 1));
+        Color color = GUI.color;
+        GUI.color = new Color(color.r, color.g, color.b, alpha);
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), this.fadeTexture);
     }
 }
