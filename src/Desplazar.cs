@@ -71,8 +71,8 @@ public class Desplazar : MonoBehaviour
         if (interfaz.finpartida == 0)
         {
             this.MoveTowardWaypoint();
-            float num = Vector3.Distance(this.currentWaypoint.transform.position, this.transform.position);
-            if (num < this.minDistance)
+            float distanciawaypoint = Vector3.Distance(this.currentWaypoint.transform.position, this.transform.position);
+            if (distanciawaypoint < this.minDistance)
             {
                 // The index steps by incwaypoints, -1 once huir turns the runner back. Passing the
                 // last waypoint, or the first one on the way back, disables this script and sets
@@ -148,10 +148,10 @@ public class Desplazar : MonoBehaviour
 
     public virtual void MoveTowardWaypoint()
     {
-        Vector3 vector1 = this.currentWaypoint.transform.position - this.transform.position;
-        Vector3 vector2 = vector1.normalized * this.moveSpeed * Time.deltaTime;
-        this.transform.position = this.transform.position + vector2;
-        this.transform.localRotation = Quaternion.Slerp(this.transform.localRotation, Quaternion.LookRotation(vector1), 4 * Time.deltaTime);
+        Vector3 direccion = this.currentWaypoint.transform.position - this.transform.position;
+        Vector3 paso = direccion.normalized * this.moveSpeed * Time.deltaTime;
+        this.transform.position = this.transform.position + paso;
+        this.transform.localRotation = Quaternion.Slerp(this.transform.localRotation, Quaternion.LookRotation(direccion), 4 * Time.deltaTime);
     }
 
     public void OnTriggerEnter(Collider other)

@@ -28,14 +28,14 @@ public class TinyXmlReader
 		}
 		
 		idx++;
-		int num = xmlString.IndexOf(">", idx);
-		if (num == -1)
+		int tagEnd = xmlString.IndexOf(">", idx);
+		if (tagEnd == -1)
 		{
 			return false;
 		}
 		
-		tagName = xmlString.Substring(idx, num - idx);
-		idx = num;
+		tagName = xmlString.Substring(idx, tagEnd - idx);
+		idx = tagEnd;
 		if (tagName.StartsWith("/"))
 		{
 			isOpeningTag = false;
@@ -48,9 +48,9 @@ public class TinyXmlReader
 		
 		if (isOpeningTag)
 		{
-			// If an opening tag has no later "<", num2 is -1 and Substring throws.
-			int num2 = xmlString.IndexOf("<", idx);
-			content = xmlString.Substring(idx + 1, num2 - idx - 1);
+			// If an opening tag has no later "<", contentEnd is -1 and Substring throws.
+			int contentEnd = xmlString.IndexOf("<", idx);
+			content = xmlString.Substring(idx + 1, contentEnd - idx - 1);
 			content = content.Trim();
 		}
 

@@ -47,9 +47,9 @@ public class controlpad : MonoBehaviour
         // The device tilt at load time is stored as the neutral forward tilt, and later readings
         // are measured relative to it.
         this.calibrado.z = Input.acceleration.y;
-        GameObject gameObject = GameObject.Find("origencamara");
+        GameObject origencamara = GameObject.Find("origencamara");
         this.angulocamara = interfaz.angcamara;
-        gameObject.transform.localEulerAngles = new Vector3((0 + this.angulocamara), gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+        origencamara.transform.localEulerAngles = new Vector3((0 + this.angulocamara), origencamara.transform.localEulerAngles.y, origencamara.transform.localEulerAngles.z);
         if (interfaz.sonido < 1)
         {
             this.audio.Stop();
@@ -70,16 +70,16 @@ public class controlpad : MonoBehaviour
         // mouse dragging.
         if ((interfaz.control <= 0))
         {
-            Vector3 vector1 = Vector3.zero;
-            vector1.x = -Input.acceleration.x;
-            vector1.z = Input.acceleration.y;
-            if ((vector1.sqrMagnitude > 1))
+            Vector3 inclinacion = Vector3.zero;
+            inclinacion.x = -Input.acceleration.x;
+            inclinacion.z = Input.acceleration.y;
+            if ((inclinacion.sqrMagnitude > 1))
             {
-                vector1.Normalize();
+                inclinacion.Normalize();
             }
             // Tilt is scaled by -10 and clamped to ±3.5. For example, a tilt of 0.2 gives -2.
-            this.angulohor = (vector1.x * -10);
-            this.angulover = ((vector1.z - this.calibrado.z) * -10);
+            this.angulohor = (inclinacion.x * -10);
+            this.angulover = ((inclinacion.z - this.calibrado.z) * -10);
             if ((this.angulohor > 3.5))
             {
                 this.angulohor = 3.5f;

@@ -19,14 +19,14 @@ public class flecha : MonoBehaviour
     public void FixedUpdate()
     {
         indicelabel = flecha.indice;
-        Vector3 vector1 = this.punto[flecha.indice].transform.position - this.transform.position;
-        float num = Vector3.Distance(this.punto[flecha.indice].transform.position, this.transform.position);
+        Vector3 direccion = this.punto[flecha.indice].transform.position - this.transform.position;
+        float distancia = Vector3.Distance(this.punto[flecha.indice].transform.position, this.transform.position);
         // Moves three times the remaining distance per second, so the arrow slows as it gets near
         // and stops within 0.3 units.
-        if ((num > 0.3f))
+        if ((distancia > 0.3f))
         {
-            Vector3 vector2 = vector1.normalized * (num * 3) * Time.deltaTime;
-            this.transform.position = this.transform.position + vector2;
+            Vector3 paso = direccion.normalized * (distancia * 3) * Time.deltaTime;
+            this.transform.position = this.transform.position + paso;
         }
     }
 }
