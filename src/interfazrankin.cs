@@ -210,21 +210,21 @@ public class interfazrankin : MonoBehaviour
 		if (estado == "records")
 		{
 			GUI.BeginGroup(new Rect(modulo, modulov * 2, modulo * 10, modulov * 8), fondoranking);
-			for (int z2 = 0; z2 < 6; z2++)
+			for (int z = 0; z < 6; z++)
 			{
 				// Times are shown to one decimal: 12.345 becomes 12.3.
-				string x = "Fase " + z2 + ": " + (Mathf.Round(misrecords[z2] * 10f) / 10f) + "s.";
-				GUI.Label(new Rect(modulo, modulov * 1.5f + 20 * z2, 100, 20), x, estilotexto_mini);
+				string textotiempo = "Fase " + z + ": " + (Mathf.Round(misrecords[z] * 10f) / 10f) + "s.";
+				GUI.Label(new Rect(modulo, modulov * 1.5f + 20 * z, 100, 20), textotiempo, estilotexto_mini);
 			}
-			for (int z3 = 6; z3 < 12; z3++)
+			for (int z = 6; z < 12; z++)
 			{
-				string x2 = "Fase " + z3 + ": " + (Mathf.Round(misrecords[z3] * 10f) / 10f) + "s.";
-				GUI.Label(new Rect(modulo * 4, modulov * 1.5f + 20 * (z3 - 6), 100, 20), x2, estilotexto_mini);
+				string textotiempo = "Fase " + z + ": " + (Mathf.Round(misrecords[z] * 10f) / 10f) + "s.";
+				GUI.Label(new Rect(modulo * 4, modulov * 1.5f + 20 * (z - 6), 100, 20), textotiempo, estilotexto_mini);
 			}
-			for (int z4 = 12; z4 < 18; z4++)
+			for (int z = 12; z < 18; z++)
 			{
-				string x3 = "Fase " + z4 + ": " + (Mathf.Round(misrecords[z4] * 10f) / 10f) + "s.";
-				GUI.Label(new Rect(modulo * 7, modulov * 1.5f + 20 * (z4 - 12), 100, 20), x3, estilotexto_mini);
+				string textotiempo = "Fase " + z + ": " + (Mathf.Round(misrecords[z] * 10f) / 10f) + "s.";
+				GUI.Label(new Rect(modulo * 7, modulov * 1.5f + 20 * (z - 12), 100, 20), textotiempo, estilotexto_mini);
 			}
 			GUI.EndGroup();
 			if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
@@ -443,9 +443,9 @@ public class interfazrankin : MonoBehaviour
 				if (cilindro.transform.localEulerAngles.y > 1)
 				{
 					float giro = cilindro.transform.localEulerAngles.y - Time.deltaTime * 30;
-					Vector3 localEulerAngles2 = cilindro.transform.localEulerAngles;
-					localEulerAngles2.y = giro;
-					cilindro.transform.localEulerAngles = localEulerAngles2;
+					Vector3 localEulerAngles = cilindro.transform.localEulerAngles;
+					localEulerAngles.y = giro;
+					cilindro.transform.localEulerAngles = localEulerAngles;
 				}
 				else
 				{
@@ -562,10 +562,10 @@ public class interfazrankin : MonoBehaviour
 			{
 				if (cilindro.transform.localEulerAngles.y > 1)
 				{
-					float giro2 = cilindro.transform.localEulerAngles.y - Time.deltaTime * 30;
-					Vector3 localEulerAngles3 = cilindro.transform.localEulerAngles;
-					localEulerAngles3.y = giro2;
-					cilindro.transform.localEulerAngles = localEulerAngles3;
+					float giro = cilindro.transform.localEulerAngles.y - Time.deltaTime * 30;
+					Vector3 localEulerAngles = cilindro.transform.localEulerAngles;
+					localEulerAngles.y = giro;
+					cilindro.transform.localEulerAngles = localEulerAngles;
 				}
 				GUI.DrawTexture(new Rect(modulo * 6, modulov * 3, modulo * 5, modulo * 5), panestela[(int)estelaindice]);
 				GUI.Box(new Rect(modulo * 1.2f, modulov * 4, modulo * 6, modulo * 5), textestela[(int)estelaindice], estilotexto_mini);
@@ -650,10 +650,10 @@ public class interfazrankin : MonoBehaviour
 				// there.
 				if (cilindro.transform.localEulerAngles.y < 180)
 				{
-					float giro3 = cilindro.transform.localEulerAngles.y + Time.deltaTime * 30;
-					Vector3 localEulerAngles4 = cilindro.transform.localEulerAngles;
-					localEulerAngles4.y = giro3;
-					cilindro.transform.localEulerAngles = localEulerAngles4;
+					float giro = cilindro.transform.localEulerAngles.y + Time.deltaTime * 30;
+					Vector3 localEulerAngles = cilindro.transform.localEulerAngles;
+					localEulerAngles.y = giro;
+					cilindro.transform.localEulerAngles = localEulerAngles;
 				}
 				else
 				{
@@ -740,14 +740,14 @@ public class interfazrankin : MonoBehaviour
 				// before them.
 				if (words != null)
 				{
-					for (int z = 0; z < 10 && z < words.Length; z++, z++)
+					for (int z = 0; z < 10 && z < words.Length; z += 2)
 						GUI.Label(new Rect(50, 60 + 15 * z, 100, 20), words[z], estilotexto);
-					for (int z2 = 1; z2 < 10 && z2 < words.Length; z2++, z2++)
-						GUI.Label(new Rect(150, 60 + 15 * z2 - 20, 100, 20), words[z2], estilotexto);
-					for (int i = 10; i < 20 && i < words.Length; i++, i++)
-						GUI.Label(new Rect(250, 60 + 15 * (i - 10), 100, 20), words[i], estilotexto);
-					for (int z3 = 11; z3 < 20 && z3 < words.Length; z3++, z3++)
-						GUI.Label(new Rect(350, 60 + 15 * (z3 - 10) - 20, 100, 20), words[z3], estilotexto);
+					for (int z = 1; z < 10 && z < words.Length; z += 2)
+						GUI.Label(new Rect(150, 60 + 15 * z - 20, 100, 20), words[z], estilotexto);
+					for (int z = 10; z < 20 && z < words.Length; z += 2)
+						GUI.Label(new Rect(250, 60 + 15 * (z - 10), 100, 20), words[z], estilotexto);
+					for (int z = 11; z < 20 && z < words.Length; z += 2)
+						GUI.Label(new Rect(350, 60 + 15 * (z - 10) - 20, 100, 20), words[z], estilotexto);
 				}
 				GUI.EndGroup();
 				if (GUI.Button(new Rect(0, Screen.height - modulo, modulo * 4, modulo), "Volver", estilo))
