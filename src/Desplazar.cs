@@ -32,7 +32,7 @@ public class Desplazar : MonoBehaviour
         this.audio.volume = 0;
         this.currentWaypoint = this.waypoints[0];
         Desplazar.currentIndex = 0;
-        this.indiana.GetComponent<Animation>().animation.Play("correr");
+        this.indiana.animation.Play("correr");
         // Runner top speed is one unit above the boulder cap that limitvel reads from the same
         // interfaz.maxvel.
         this.maxvel = interfaz.maxvel + 1;
@@ -67,7 +67,7 @@ public class Desplazar : MonoBehaviour
         }
         this.audio.pitch = this.velaudio;
         this.audio.volume = this.moveSpeed;
-        this.indiana.GetComponent<Animation>().animation["correr"].speed = this.velaudio / 3;
+        this.indiana.animation["correr"].speed = this.velaudio / 3;
         if (interfaz.finpartida == 0)
         {
             this.MoveTowardWaypoint();
@@ -91,7 +91,7 @@ public class Desplazar : MonoBehaviour
             this.distancia2 = Vector3.Distance(this.indiana.transform.position, this.roca.transform.position);
             if (this.distancia2 < this.distanciaGirarse)
             {
-                this.indiana.GetComponent<Animation>().animation.Play("correr");
+                this.indiana.animation.Play("correr");
                 // Speed-up is blocked on the last two waypoints, so the runner cannot pull away at
                 // the end.
                 if ((this.moveSpeed < this.maxvel) && (Desplazar.currentIndex < (this.waypoints.Length - 2)))
@@ -103,7 +103,7 @@ public class Desplazar : MonoBehaviour
             }
             else if ((((this.distancia2 < 30) || (this.cansado == 1)) || (Desplazar.currentIndex > (this.waypoints.Length - 2))))
             {
-                this.indiana.GetComponent<Animation>().animation.Play("correr");
+                this.indiana.animation.Play("correr");
             }
             // Decay is applied every step. With deltaTime 0.02 it is 1% per step, against roughly
             // 2.9% growth while the boulder is close.
@@ -129,8 +129,8 @@ public class Desplazar : MonoBehaviour
                 this.moveSpeed = 0;
                 if (((Time.time - this.esperando) > 1))
                 {
-                    this.indiana.GetComponent<Animation>().animation["esperar"].speed = 0.5f;
-                    this.indiana.GetComponent<Animation>().animation.Play("esperar");
+                    this.indiana.animation["esperar"].speed = 0.5f;
+                    this.indiana.animation.Play("esperar");
                 }
             }
             // A boulder that drops below y -20 has left the level, so the game ends.
@@ -164,10 +164,10 @@ public class Desplazar : MonoBehaviour
             {
                 interfaz.finpartida = 2;
                 this.moveSpeed = 0;
-                this.indiana.GetComponent<Animation>().animation["chafarse"].speed = 0.5f;
-                this.indiana.GetComponent<Animation>().animation.Play("chafarse");
-                this.vagoneta.GetComponent<Animation>().animation["VUELCAVAGO"].speed = 0.5f;
-                this.vagoneta.GetComponent<Animation>().animation.Play("VUELCAVAGO");
+                this.indiana.animation["chafarse"].speed = 0.5f;
+                this.indiana.animation.Play("chafarse");
+                this.vagoneta.animation["VUELCAVAGO"].speed = 0.5f;
+                this.vagoneta.animation.Play("VUELCAVAGO");
             }
         }
     }

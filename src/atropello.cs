@@ -10,7 +10,7 @@ public class atropello : MonoBehaviour
 
     public void Start()
     {
-        this.destino.GetComponent<Animation>().animation.Play();
+        this.destino.animation.Play();
     }
 
     public void Update()
@@ -25,12 +25,12 @@ public class atropello : MonoBehaviour
         {
             return;
         }
-        this.destino.GetComponent<Animation>().animation[this.animacion].speed = 0;
+        this.destino.animation[this.animacion].speed = 0;
     }
 
     public void OnTriggerExit(Collider other)
     {
-        this.destino.GetComponent<Animation>().animation[this.animacion].speed = 1;
+        this.destino.animation[this.animacion].speed = 1;
         print("melodejo");
     }
 }

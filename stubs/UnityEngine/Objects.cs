@@ -102,7 +102,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-        public Animation animation { get { return gameObject.animation; } }
         public Renderer renderer { get { return gameObject.renderer; } }
         public AudioSource audio { get { return gameObject.audio; } }
 
