@@ -13,8 +13,6 @@ public class camara : MonoBehaviour
     public Transform padre;
     public float alturabola;
 
-	public camara() { }
-
     public void Start()
     {
         if (interfaz.sonido < 1)

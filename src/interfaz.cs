@@ -629,8 +629,7 @@ public virtual void  OnGUI() {
 				tiempojuego=300;
 				flecha.indice=0;
 			for(int i=0;i<19;i++){
-				string nombre = null;
-				nombre="tiempo"+i;
+				string nombre="tiempo"+i;
 				PlayerPrefs.SetFloat(nombre,0);
 				}
 					PlayerPrefs.SetInt("carta0", 0);
@@ -1086,7 +1085,6 @@ public virtual void  OnGUI() {
 	
 	 public  IEnumerator PingMe()
     {
-        bool a=true;
         startTim=Time.time;
         Ping iPing = new Ping("203.0.113.10");
         while (!iPing.isDone)
@@ -1100,7 +1098,7 @@ public virtual void  OnGUI() {
                 break;
             }
         }
-        if (iPing.isDone && connection==a){
+        if (iPing.isDone && connection){
 			print("conectado");
 			StartCoroutine(ranking());
 			conexion="listo";
