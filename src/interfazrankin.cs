@@ -162,8 +162,7 @@ public class interfazrankin : MonoBehaviour
 		cartaganada[1] = PlayerPrefs.GetInt("carta1");
 		cartaganada[2] = PlayerPrefs.GetInt("carta2");
 		cartaganada[3] = PlayerPrefs.GetInt("carta3");
-		// -1 keeps the screen from dimming while playing with tilt only.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		DontDestroyOnLoad(transform.gameObject);
 		estado = "inicio";
 		interfaz.pause = -1;
