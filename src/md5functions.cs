@@ -6,9 +6,9 @@ using System.Text;
 /// </summary>
 public class md5functions
 {
-    public static string Md5Sum(string strToEncrypt)
+    public static string Md5Sum(string text)
     {
-        byte[] hashBytes = MD5.HashData(Encoding.UTF8.GetBytes(strToEncrypt));
+        byte[] hashBytes = MD5.HashData(Encoding.UTF8.GetBytes(text));
         StringBuilder hashString = new StringBuilder();
         foreach (byte b in hashBytes)
         {
