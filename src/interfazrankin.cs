@@ -835,7 +835,7 @@ public class interfazrankin : MonoBehaviour
 	}
 
 	/// <summary>
-	/// temp must hold a boxed int from 0 to 3 that indexes carta. The close button appears only
+	/// temp must hold a boxed number from 0 to 3 that indexes carta. The close button appears only
 	/// outside play.
 	/// </summary>
 	public virtual void muestracarta(object temp)
